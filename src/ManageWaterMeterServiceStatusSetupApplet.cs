@@ -251,7 +251,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Could not find WaterMeterServiceStatus grid in OnClickWaterMeterServiceStatusUpdate().");
+				result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Could not find WaterMeterServiceStatus grid in OnClickWaterMeterServiceStatusDelete().");
 			}
 			
 			return result;
