@@ -181,7 +181,7 @@ namespace Welririx.MeterManagement.Water
 							}
 							else
 							{
-								result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not create MeterServiceStatus component in OnClickWaterMeterServiceStatusAdd().");
+								result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not create MeterServiceStatus component in OnClickWaterMeterServiceStatusAdd().");
 							}
 						}
 						else
@@ -193,7 +193,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Could not find WaterMeterServiceStatus grid in OnClickWaterMeterServiceStatusAdd().");
+				result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Could not find WaterMeterServiceStatus grid in OnClickWaterMeterServiceStatusAdd().");
 			}
 			
 			return result;
@@ -225,17 +225,17 @@ namespace Welririx.MeterManagement.Water
 							}
 							else
 							{
-								result += new Result(this, (long)ResultCodesApplet.NODATAFound, ResultSeverity.Error, "Could not find MeterServiceStatus record in OnClickWaterMeterServiceStatusDelete().");
+								result += new Result(this, ResultCodesApplet.NODATAFound, ResultSeverity.Error, "Could not find MeterServiceStatus record in OnClickWaterMeterServiceStatusDelete().");
 							}
 						}
 						else
 						{
-							result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Could not load MeterServiceStatus component in OnClickWaterMeterServiceStatusDelete().");
+							result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Could not load MeterServiceStatus component in OnClickWaterMeterServiceStatusDelete().");
 						}
 					}
 					else
 					{
-						result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not create MeterServiceStatus component in OnClickWaterMeterServiceStatusDelete().");
+						result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not create MeterServiceStatus component in OnClickWaterMeterServiceStatusDelete().");
 					}
 
 					if(result.IsSuccess)
@@ -251,7 +251,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Could not find WaterMeterServiceStatus grid in OnClickWaterMeterServiceStatusDelete().");
+				result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Could not find WaterMeterServiceStatus grid in OnClickWaterMeterServiceStatusDelete().");
 			}
 			
 			return result;
@@ -312,17 +312,17 @@ namespace Welririx.MeterManagement.Water
 									}
 									else
 									{
-										result += new Result(this, (long)ResultCodesApplet.NODATAFound, ResultSeverity.Error, "Could not find MeterServiceStatus record in OnClickWaterMeterServiceStatusUpdate().");
+										result += new Result(this, ResultCodesApplet.NODATAFound, ResultSeverity.Error, "Could not find MeterServiceStatus record in OnClickWaterMeterServiceStatusUpdate().");
 									}
 								}
 								else
 								{
-									result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Could not load MeterServiceStatus component in OnClickWaterMeterServiceStatusUpdate().");
+									result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Could not load MeterServiceStatus component in OnClickWaterMeterServiceStatusUpdate().");
 								}
 							}
 							else
 							{
-								result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not create MeterServiceStatus component in OnClickWaterMeterServiceStatusUpdate().");
+								result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not create MeterServiceStatus component in OnClickWaterMeterServiceStatusUpdate().");
 							}
 						}
 						else
@@ -334,7 +334,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Could not find WaterMeterServiceStatus grid in OnClickWaterMeterServiceStatusUpdate().");
+				result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Could not find WaterMeterServiceStatus grid in OnClickWaterMeterServiceStatusUpdate().");
 			}
 			
 			return result;
@@ -360,12 +360,12 @@ namespace Welririx.MeterManagement.Water
 
 				if(!result.IsSuccess)
 				{
-					result += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Display Message failed. in DisplayMessage.");
+					result += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Display Message failed. in DisplayMessage.");
 				}
 			}
 			else
 			{
-				result += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Unable to read resource file in DisplayMessage.");
+				result += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Unable to read resource file in DisplayMessage.");
 			}
 
 			return result;
@@ -383,7 +383,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not retrieve the MeterServiceStatusCollection component from complist in LoadWaterMeterServiceStatus().");
+				result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not retrieve the MeterServiceStatusCollection component from complist in LoadWaterMeterServiceStatus().");
 			}
 			
 			return result;
@@ -413,7 +413,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not retrieve the MeterServiceStatusCollection component from complist in ValidateWaterMeterServiceStatus().");
+				result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not retrieve the MeterServiceStatusCollection component from complist in ValidateWaterMeterServiceStatus().");
 			}
 
 			p_bWaterMeterStatusCodeExists = bWaterMeterStatusCodeExists;
