@@ -112,6 +112,7 @@ namespace Welririx.MeterManagement.Water
 
 			return result;
 		}
+		#endregion
 
 		#region Result InitialLoad().
         /// <summary>
@@ -134,7 +135,7 @@ namespace Welririx.MeterManagement.Water
 			return result;
 		}
 		#endregion
-		#endregion
+
 		public Result OnClickWaterMeterServiceStatusAdd()
 		{
 			Result result = Result.Success;
